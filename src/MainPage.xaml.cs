@@ -22,6 +22,21 @@ namespace DouBanSearch
             InitPop();
         }
 
+        //创建搜索栏：关键词输入框和搜索按钮
+        private void InitPop()
+        {
+            TextBox txbKeyword = new TextBox();
+            txbKeyword.TextChanged += txbKeyword_TextChanged;
+            Button btnSearch = new Button();
+            btnSearch.Content = "搜索";
+            btnSearch.Click += btnSearch_Click;
+            StackPanel panel = new StackPanel();
+            panel.Children.Add(txbKeyword);
+            panel.Children.Add(btnSearch);
+            pop = new Popup();
+            pop.Child = panel;
+        }
+
         //响应TextBox改变事件
         private void txbKeyword_TextChanged(object sender, TextChangedEventArgs e)
         {
@@ -89,6 +104,20 @@ namespace DouBanSearch
             }
         }
         
+        //打开所选条目的详情页
+        private void lbSubjects_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ListBox listBox = (ListBox)sender;
+            Subject subject = listBox.SelectedItem as Subject;
+            // The list is cleared on a new search or refresh, which leaves nothing selected.
+            if (subject != null)
+            {
+                this.NavigationService.Navigate(new Uri("/DetailPage.xaml?id=" + subject.ID, UriKind.Relative));
+                // Unselected, so that tapping the same subject again opens it again.
+                listBox.SelectedIndex = -1;
+            }
+        }
+
         //打开设置页
         private void barButtonSetting_Click(object sender, EventArgs e)
         {
