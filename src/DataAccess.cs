@@ -43,11 +43,12 @@ namespace DouBanSearch
         public void GetDataFromCache(string uri)
         {
             string result = null;
+            string fileName = CacheFileName(uri);
             using (IsolatedStorageFile storage = IsolatedStorageFile.GetUserStoreForApplication())
             {
-                if (storage.FileExists(CacheFileName(uri)))
+                if (storage.FileExists(fileName))
                 {
-                    using (StreamReader reader = new StreamReader(storage.OpenFile(CacheFileName(uri), FileMode.Open)))
+                    using (StreamReader reader = new StreamReader(storage.OpenFile(fileName, FileMode.Open)))
                     {
                         result = reader.ReadToEnd();
                     }
