@@ -11,7 +11,7 @@ namespace DouBanSearch
     public class Config : INotifyPropertyChanged
     {
         //设置在独立存储中的文件名
-        private const string FileName = "Config.xml";
+        public const string FileName = "Config.xml";
         private int maxSearchResultsCount = 20;
         private int maxReviewsCount = 10;
 

@@ -31,8 +31,8 @@ namespace DouBanSearch
             subject = Subject.Create(id);
             // Subscribe before loading so a completion raised during LoadSubject is not missed.
             subject.OnLoadSubjectCompleted += UpdateUi;
-            // LoadSubject(false) asks DataAccess for network data; the refresh button passes true,
-            // which reads the cache instead.
+            // LoadSubject(false) reads the cache, or the network when nothing is cached; the refresh
+            // button passes true, which reads the network.
             subject.LoadSubject(false);
             //根据类型对界面的个性化处理
             switch (subject.SubType)
@@ -61,8 +61,9 @@ namespace DouBanSearch
         private void UpdateUi()
         {
             // Setting DataContext after the load lets the templates bind to the filled-in subject;
-            // the XAML bindings have no change notification, so the reassignment is what makes
-            // them update.
+            // the XAML bindings have no change notification, so it is cleared first to make them
+            // update when a refresh reloads the same subject.
+            this.DataContext = null;
             this.DataContext = subject;
         }
 

@@ -29,8 +29,7 @@ namespace DouBanSearch
         //保存设置
         private void barButtonSave_Click(object sender, EventArgs e)
         {
-            // Save persists the edits; Cancel only goes back, leaving the in-memory changes as
-            // they are.
+            // Save persists the edits; Cancel reads the saved settings back, undoing them.
             App.AppConfig.Save();
             this.NavigationService.GoBack();
         }
@@ -38,6 +37,7 @@ namespace DouBanSearch
         //取消设置，返回上一页面
         private void barButtonCancel_Click(object sender, EventArgs e)
         {
+            App.AppConfig = Config.GetAppConfig();
             this.NavigationService.GoBack();
         }
 
@@ -48,9 +48,14 @@ namespace DouBanSearch
             {
                 if (storage != null)
                 {
-                    // Remove deletes the whole isolated store for the app, not just cached
-                    // responses.
-                    storage.Remove();
+                    // Only the cached responses are deleted; the saved settings stay.
+                    foreach (string fileName in storage.GetFileNames("*"))
+                    {
+                        if (fileName != Config.FileName)
+                        {
+                            storage.DeleteFile(fileName);
+                        }
+                    }
                 }
             }
             catch (Exception) { }

@@ -68,13 +68,11 @@ namespace DouBanSearch
             dataAccess.OnLoadDataCompleted += OnLoadDataCompleted;
             if (isRefresh)
             {
-                // isRefresh true reads the cache and false reads the network, the reverse of
-                // Subjects.SearchKeyword.
-                dataAccess.GetDataFromCache(this.ID);
+                dataAccess.GetDataFromNet(this.ID, true);
             }
             else
             {
-                dataAccess.GetDataFromNet(this.ID, true);
+                dataAccess.GetDataFromCache(this.ID);
             }
         }
         //回调函数，赋值

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.ObjectModel;
 
 
@@ -30,7 +31,7 @@ namespace DouBanSearch
             int maxCount = App.AppConfig.MaxSearchResultsCount;
             // For example RestUri with Keyword "novel" and 20 gives
             // "...?tag=novel&max-results=20".
-            string fullUri = string.Format("{0}?tag={1}&max-results={2}", RestUri, Keyword, maxCount);
+            string fullUri = string.Format("{0}?tag={1}&max-results={2}", RestUri, Uri.EscapeDataString(Keyword ?? ""), maxCount);
             if (isRefresh)
             {
                 dataAccess.GetDataFromNet(fullUri, isRefresh);

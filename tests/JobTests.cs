@@ -50,6 +50,8 @@ public class JobTests : IClassFixture<SubjectApiServer>
     [InlineData("book", "小说", typeof(Book), "1001", "1002")]
     [InlineData("music", "流行", typeof(Music), "2001", "2002")]
     [InlineData("movie", "经典", typeof(Movie), "3001", "3002")]
+    // A reserved character in the keyword stays part of the tag.
+    [InlineData("book", "C++", typeof(Book), "1003")]
     public void SearchFindsTheTabsMatchingSubjects(string tab, string keyword, Type type, params string[] shortIds)
     {
         Subjects subjects = tab == "book" ? new Books() : tab == "music" ? new Musics() : new Movies();
@@ -98,14 +100,16 @@ public class JobTests : IClassFixture<SubjectApiServer>
     }
 
     [Fact]
-    public void RefreshedDetailIsReadFromTheStore()
+    public void DetailIsReadFromTheStoreAndRefreshedFromTheNetwork()
     {
         string id = "http://api.douban.com/movie/subject/3002";
         Assert.True(Loaded(Subject.Create(id), false));
         WebRequest.DefaultWebProxy = server.Unreachable;
         Movie movie = (Movie)Subject.Create(id);
-        Assert.True(Loaded(movie, true));
+        Assert.True(Loaded(movie, false));
         Assert.Equal("刘镇伟", movie.Director);
+        // A refresh asks the network, which doesn't answer.
+        Assert.False(Loaded(movie, true, 2));
     }
 
     [Fact]
@@ -114,7 +118,7 @@ public class JobTests : IClassFixture<SubjectApiServer>
         string id = "http://api.douban.com/book/subject/9999";
         Assert.False(Loaded(Subject.Create(id), false, 2));
         WebRequest.DefaultWebProxy = server.Unreachable;
-        Assert.False(Loaded(Subject.Create(id), true, 2));
+        Assert.False(Loaded(Subject.Create(id), false, 2));
     }
 
     [Fact]
