@@ -29,9 +29,9 @@ namespace DouBanSearch
         {
             // SubjectID is the full subject URL, so this appends "/reviews?..." to it, e.g.
             // ".../reviews?orderby=time&max-results=10".
-            string isbn = string.Format("{0}/reviews?orderby=time&max-results={1}", SubjectID, App.AppConfig.MaxReviewsCount);
+            string fullUri = string.Format("{0}/reviews?orderby=time&max-results={1}", SubjectID, App.AppConfig.MaxReviewsCount);
             // Reviews always come from the network, never from the cache.
-            dataAccess.GetDataFromNet(isbn, false);
+            dataAccess.GetDataFromNet(fullUri, false);
         }
 
         //将数据加载入List<Review>
