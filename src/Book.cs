@@ -19,7 +19,7 @@ namespace DouBanSearch
         public string Publisher { get; set; }//出版商
         public string PubDate { get; set; }//出版时间
         public string Binding { get; set; }//装订方式
-        public string AuthorInto { get; set; }//作者简介
+        public string AuthorIntro { get; set; }//作者简介
         public string Subtitle { get; set; }//副标题
         public string Aka { get; set; }
 
@@ -48,7 +48,7 @@ namespace DouBanSearch
                         Translators.Add(attribute.Value);
                         break;
                     case "author-intro":
-                        AuthorInto = attribute.Value;
+                        AuthorIntro = attribute.Value;
                         break;
                     case "isbn10":
                         Isbn10 = attribute.Value;
