@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Xml.Linq;
 
 
@@ -28,7 +27,7 @@ namespace DouBanSearch
             // Parse throws on malformed XML, before the list is filled again.
             XElement feed = XElement.Parse(xmlBookList);
             //通过LINQ to XML来解析
-            foreach (var entry in (from item in feed.Elements(ns + "entry") select item))
+            foreach (var entry in feed.Elements(ns + "entry"))
             {
                 Book book = new Book();
                 // Each Book reads its own fields from its Atom entry.

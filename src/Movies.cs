@@ -1,4 +1,3 @@
-using System.Linq;
 using System.Xml.Linq;
 
 
@@ -27,7 +26,7 @@ namespace DouBanSearch
             XNamespace ns = "http://www.w3.org/2005/Atom";
             XElement feed = XElement.Parse(xmlMovieList);
             //通过LINQ to XML来解析
-            foreach (var entry in (from item in feed.Elements(ns + "entry") select item))
+            foreach (var entry in feed.Elements(ns + "entry"))
             {
                 Movie movie = new Movie();
                 movie.LoadSubjectFromXml(entry);
